@@ -15,7 +15,7 @@ public class MainWindow:Window{
  ListBox books=new(){Background=Dark,Foreground=Light};ComboBox chapters=new();StackPanel verses=new();RichTextBox chat=new(){IsReadOnly=true,Background=Dark};TextBox question=new();
  public MainWindow(){
   Title="Versehaven";Width=1280;Height=800;Background=Dark;
-  var ask=new Button{Content="Ask",IsDefault=true,Width=60};var fresh=new Button{Content="New chat",Width=70};var smaller=new Button{Content="A-",Width=40};var larger=new Button{Content="A+",Width=40};
+  var ask=new Button{Content="Ask",IsDefault=true};var fresh=new Button{Content="New chat"};var smaller=new Button{Content="A-",Width=40};var larger=new Button{Content="A+",Width=40};
   Content=Panel(At(Panel(At(chapters,Dock.Top),books),Dock.Left,220),At(Panel(At(Panel(At(fresh,Dock.Right),At(ask,Dock.Right),question),Dock.Bottom),chat),Dock.Right,440),Panel(At(new StackPanel{Orientation=Orientation.Horizontal,Children={smaller,larger}},Dock.Top),new ScrollViewer{Content=verses}));
   books.ItemsSource=bible.books.Select((b,i)=>new BookChoice{Index=i,Name=b.name}).ToList();
   books.SelectionChanged+=(_,_)=>{state.book=books.SelectedIndex;chapters.ItemsSource=Enumerable.Range(1,bible.books[state.book].chapters.Length).ToList();chapters.SelectedIndex=0;};
