@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
-using System.Net.Http;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
 namespace BibleStudy;
 public class Verse{public int number{get;set;}public string text{get;set;}="";}
 public class Book{public string name{get;set;}="";public Verse[][] chapters{get;set;}=Array.Empty<Verse[]>();}
