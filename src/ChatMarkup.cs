@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 namespace BibleStudy;
 static class ChatMarkup{
- static System.Windows.Media.Brush Ink=new SolidColorBrush(Color.FromRgb(238,240,255)),Gold=new SolidColorBrush(Color.FromRgb(242,212,149)),Teal=new SolidColorBrush(Color.FromRgb(129,213,199));
+ static Brush Ink=new SolidColorBrush(Color.FromRgb(238,240,255)),Gold=new SolidColorBrush(Color.FromRgb(242,212,149)),Teal=new SolidColorBrush(Color.FromRgb(129,213,199));
  /// <summary>
  /// Splits on one capturing group, so Regex.Split keeps the marked spans as separate parts between
  /// plain text. Bold needs more than four characters and code or italic more than two, so a bare
